@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class tadmob : MonoBehaviour {
+	public static float time=-60;
+	// Use this for initialization
+	void Start () {
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+	/// <summary>
+	/// The body is empty, so calling this has no effect.
+	/// </summary>
+	public static void Trytoaddfullads(){
+		
+	}
+}
