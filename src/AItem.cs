@@ -66,10 +66,11 @@ public class AItem : MonoBehaviour {
                     // Only coin purchases raise the buy count, so only the coin price goes up.
                     ShopPet.NUMBOUGHT.PlusAndSave(ID, 1);
                     UpdatePrice();
-                    // New pets are added to the data before they are spawned. SPEED is not updated
-                    // here.
+                    // New pets are added to the data before they are spawned, and SPEED is rebuilt
+                    // from that data.
                     PetManager.I.AddAPet(ID, Vector3.zero * -9999999);
 
+                    MyGameData.UpdateSPEED(0);
                     GamePlay.I.UpdateViewAll();
                 }
                 else
@@ -99,6 +100,7 @@ public class AItem : MonoBehaviour {
 
                      PetManager.I.AddAPet(ID, Vector3.zero * -9999999);
 
+                    MyGameData.UpdateSPEED(0);
                     GamePlay.I.UpdateViewAll();
                 }
                 else
