@@ -74,8 +74,8 @@ static class Program
             Console.WriteLine("No active object " + target);
             return;
         }
-        foreach (MonoBehaviour b in g.GetComponents<MonoBehaviour>())
-            Engine.Call(b, method, value);
+        if (!g.GetComponents<MonoBehaviour>().Select(b => Engine.Call(b, method, value)).ToList().Contains(true))
+            Console.WriteLine("No method " + method + " on " + target);
         Engine.Frame(FRAME);
     }
 

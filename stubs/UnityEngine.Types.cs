@@ -84,10 +84,11 @@ namespace UnityEngine
 
     public struct Ray
     {
-        public Vector3 origin, direction;
+        public Vector3 origin;
     }
 
-    /// <summary>An orthographic camera on a 720 x 1280 screen that shows 100 pixels a world unit.</summary>
+    /// <summary>An orthographic camera on a 720 x 1280 screen that shows 100 pixels a world unit;
+    /// its rays go straight into the screen.</summary>
     public class Camera : Behaviour
     {
         public const float Width = 720, Height = 1280, PixelsPerUnit = 100;
@@ -96,7 +97,6 @@ namespace UnityEngine
         public Ray ScreenPointToRay(Vector3 p) => new Ray
         {
             origin = transform.position + new Vector3((p.x - Width / 2) / PixelsPerUnit, (p.y - Height / 2) / PixelsPerUnit, 0),
-            direction = new Vector3(0, 0, 1),
         };
     }
 

@@ -310,12 +310,12 @@ namespace UnityEngine
         }
 
         /// <summary>Calls a method of the behaviour by name, private ones too, as Unity's messages do;
-        /// one that returns IEnumerator runs as a coroutine.</summary>
-        public static void Call(MonoBehaviour b, string name, object value)
+        /// one that returns IEnumerator runs as a coroutine. False when it has no such method.</summary>
+        public static bool Call(MonoBehaviour b, string name, object value)
         {
             MethodInfo m = Find(b.GetType(), name, value == null ? 0 : 1);
             if (m == null)
-                return;
+                return false;
             try
             {
                 object result = m.Invoke(b, value == null ? null : new[] { Convert.ChangeType(value, m.GetParameters()[0].ParameterType) });
@@ -326,6 +326,7 @@ namespace UnityEngine
             {
                 Debug.Log(e.InnerException);
             }
+            return true;
         }
 
         static MethodInfo Find(Type type, string name, int parameters)

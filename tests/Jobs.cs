@@ -15,8 +15,15 @@ public class Jobs
 {
     static readonly string NOW = Saved("lfkjdf", Ago(0));
 
-    static void Drag(Player p, (int x, int y) from, (int x, int y) to) =>
-        p.Send($"down {from.x} {from.y}", $"move {to.x} {to.y}", $"up {to.x} {to.y}");
+    /// <summary>Two plants of a level, one dragged onto the other, then the wait.</summary>
+    static Player Fused(int level, string wait)
+    {
+        Player p = new Player(Pets(level, 2) + NOW);
+        p.Send("press TWWarning(Clone) OnClickOK");
+        (int x, int y)[] pets = Sprites(p.Show(), "pet" + level);
+        p.Send($"down {pets[0].x} {pets[0].y}", $"move {pets[1].x} {pets[1].y}", $"up {pets[1].x} {pets[1].y}", wait);
+        return p;
+    }
 
     [Fact]
     public void StartPaysCappedOfflineSunsAndGivesAFirstGameTwoBoxes()
@@ -71,12 +78,8 @@ public class Jobs
     [Fact]
     public void DraggingAPlantOntoOneOfItsLevelFusesThem()
     {
-        using (Player p = new Player(Pets(0, 2) + NOW))
+        using (Player p = Fused(0, "wait 0.5"))
         {
-            p.Send("press TWWarning(Clone) OnClickOK");
-            (int x, int y)[] pets = Sprites(p.Show(), "pet0");
-            Drag(p, pets[0], pets[1]);
-            p.Send("wait 0.5");
             List<string> s = p.Show();
             Assert.Empty(Sprites(s, "pet0"));
             Assert.Single(Sprites(s, "pet1"));
@@ -89,12 +92,8 @@ public class Jobs
     [Fact]
     public void AFusionIntoAHigherFloorsLevelSendsThePlantThere()
     {
-        using (Player p = new Player(Pets(5, 2) + NOW))
+        using (Player p = Fused(5, "wait 1"))
         {
-            p.Send("press TWWarning(Clone) OnClickOK");
-            (int x, int y)[] pets = Sprites(p.Show(), "pet5");
-            Drag(p, pets[0], pets[1]);
-            p.Send("wait 1");
             Assert.Empty(Sprites(p.Show(), "pet6"));
             p.Send("press GameManager GoUp", "wait 1");
             Assert.Single(Sprites(p.Show(), "pet6"));
