@@ -13,7 +13,7 @@ using static Player;
 /// <summary>One test a job, each through the built start as a user plays it.</summary>
 public class Jobs
 {
-    static readonly string NOW = Saved("lfkjdf", Ago(0));
+    static string NOW => Saved("lfkjdf", Ago(0));
 
     /// <summary>Two plants of a level, one dragged onto the other, then the wait.</summary>
     static Player Fused(int level, string wait)
