@@ -227,7 +227,7 @@ namespace UnityEngine
         static double clock;
         static int levelToLoad = -1;
 
-        /// <summary>Builds scene n; set by the start, called for Application.LoadLevel.</summary>
+        /// <summary>Builds scene n, whose objects then awake; set by the start, called for Application.LoadLevel.</summary>
         public static Action<int> SceneLoader;
         public static IReadOnlyList<GameObject> Roots => roots;
 
@@ -239,6 +239,8 @@ namespace UnityEngine
             foreach (GameObject g in roots.Where(g => !g.keep).ToList())
                 g.DestroyNow();
             SceneLoader(level);
+            foreach (GameObject g in roots.ToList())
+                Awaken(g);
         }
 
         /// <summary>One frame of dt seconds with the pointer pressed or released, or a key down, in it.</summary>
@@ -251,8 +253,6 @@ namespace UnityEngine
             clock += dt;
             Time.time = (float)clock;
             Time.deltaTime = dt;
-            foreach (GameObject g in roots.ToList())
-                Awaken(g);
             List<MonoBehaviour> all = Live(false).SelectMany(g => g.GetComponents<MonoBehaviour>()).ToList();
             foreach (MonoBehaviour b in all.Where(b => !b.started && Running(b)))
             {
