@@ -25,7 +25,7 @@ public class SuperFloat
         Save();
     }
 
-    public void Save()
+    void Save()
     {
         PlayerPrefs.SetFloat(key, value);
     }

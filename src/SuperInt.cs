@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// An int kept in PlayerPrefs under key: loaded when created (value when none is saved), written
-/// back on every ...AndSave and on Save.
+/// back on every ...AndSave.
 /// </summary>
 public class SuperInt
 {
@@ -31,7 +31,7 @@ public class SuperInt
         SetAndSave(value + v);
     }
 
-    public void Save()
+    void Save()
     {
         PlayerPrefs.SetInt(key, value);
     }

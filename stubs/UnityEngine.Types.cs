@@ -201,11 +201,7 @@ namespace UnityEngine
         public static void SetFloat(string key, float value) => values[key] = value.ToString("R", CultureInfo.InvariantCulture);
         public static void SetString(string key, string value) => values[key] = value;
 
-        public static void Save()
-        {
-            lock (values)
-                File.WriteAllLines(file, values.Select(p => p.Key + "\t" + p.Value));
-        }
+        public static void Save() => File.WriteAllLines(file, values.Select(p => p.Key + "\t" + p.Value));
     }
 
     /// <summary>A real HTTP GET, started at once. UNITY_WWW_HOST, when set, sends it to that host with
