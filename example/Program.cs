@@ -1,7 +1,6 @@
 // The start: does the engine's part and no more. It builds the scenes from the game's classes,
 // with the objects, components and values a scene would hold, and runs frames on typed commands.
 using System;
-using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using UnityEngine;
@@ -67,8 +66,7 @@ static class Program
     static void Press(string target, string method, object value)
     {
         string[] name = target.Split('#');
-        GameObject g = Engine.Roots.ToList().SelectMany(r => r.transform.GetComponentsInChildren<Transform>())
-            .Select(t => t.gameObject).Where(o => o.name == name[0]).ElementAtOrDefault(name.Length > 1 ? int.Parse(name[1]) : 0);
+        GameObject g = Engine.Live(false).Where(o => o.name == name[0]).ElementAtOrDefault(name.Length > 1 ? int.Parse(name[1]) : 0);
         if (g == null)
         {
             Console.WriteLine("No active object " + target);

@@ -231,7 +231,8 @@ namespace UnityEngine
         public static Action<int> SceneLoader;
         public static IReadOnlyList<GameObject> Roots => roots;
 
-        internal static IEnumerable<GameObject> Live(bool includeInactive) =>
+        /// <summary>Every object of the scene, or only those active in the hierarchy.</summary>
+        public static IEnumerable<GameObject> Live(bool includeInactive) =>
             roots.ToList().SelectMany(g => g.GetComponentsInChildren<Transform>(includeInactive)).Select(t => t.gameObject);
 
         public static void LoadLevel(int level)
