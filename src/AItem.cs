@@ -65,7 +65,8 @@ public class AItem : MonoBehaviour {
                     PlayerInfo.COIN.PlusAndSave(-price);
                     // Only coin purchases raise the buy count, so only the coin price goes up.
                     ShopPet.NUMBOUGHT.PlusAndSave(ID, 1);
-                    UpdatePrice();
+                    // Init also refreshes the detail label's bought count.
+                    Init(ID);
                     // New pets are added to the data before they are spawned, and SPEED is rebuilt
                     // from that data.
                     PetManager.I.AddAPet(ID, Vector3.zero * -9999999);

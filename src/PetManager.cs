@@ -80,6 +80,7 @@ public class PetManager : MonoBehaviour {
         yield return new WaitForSeconds(0.6f);
         pet.collider2D.enabled = true;
         pet.transform.SetParent(Map.I.MAPS[pet.LEVEL / 6].transform);
+        pet.transform.localScale = Vector3.one;
         pet.SPRITERENDERER.color = Color.white;
 
         if (anim != null)

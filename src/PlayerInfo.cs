@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 
 public class PlayerInfo  {
 	public static SuperInt SCORE_BEST;
@@ -75,9 +76,9 @@ public class PlayerInfo  {
 		TIME_NOW = System.DateTime.Now;
 		
 		Debug.Log (LAST_TIME_STR.STR);
-		// The parse uses the current culture, matching the ToString() used by
-		// ForceSaveCurrentTime; text it cannot parse throws.
-		TIME_LAST = DateTime.Parse(LAST_TIME_STR.STR);
+		// The parse uses the invariant culture, matching the ToString() used by
+		// ForceSaveCurrentTime, so a change of the device's culture still reads it.
+		TIME_LAST = DateTime.Parse(LAST_TIME_STR.STR, CultureInfo.InvariantCulture);
 		// Days counts whole days only, so 7 days 23 hours gives 7 and does not refresh; at least 8
 		// full days are needed.
 		if((TIME_NOW - TIME_LAST).Days > 7) {
@@ -87,7 +88,7 @@ public class PlayerInfo  {
 	}
 	
 	public static void ForceSaveCurrentTime(){
-		LAST_TIME_STR.Set(System.DateTime.Now.ToString());
+		LAST_TIME_STR.Set(System.DateTime.Now.ToString(CultureInfo.InvariantCulture));
 		LAST_TIME_STR.Save();
 	}
 	

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System;
+using System.Globalization;
 using UnityEngine.UI;
 
 public class THearth : MonoBehaviour
@@ -43,7 +44,7 @@ public class THearth : MonoBehaviour
                 {
                     second = 0;
                     TryToAddHearth(1);
-                    LAST_TIME.Set(System.DateTime.Now.ToString());
+                    LAST_TIME.Set(System.DateTime.Now.ToString(CultureInfo.InvariantCulture));
                     LAST_TIME.Save();
                 }
                 else
@@ -83,7 +84,7 @@ public class THearth : MonoBehaviour
         {
             HEARTH.SetAndSave(THearth.HEARTH_LIMIT);
         }
-        DateTime lasttime = DateTime.Parse(LAST_TIME.STR);
+        DateTime lasttime = DateTime.Parse(LAST_TIME.STR, CultureInfo.InvariantCulture);
         DateTime current = System.DateTime.Now;
         TimeSpan timdif = current - lasttime;
         int time = HEARTH_MINTES * 60;
@@ -98,7 +99,7 @@ public class THearth : MonoBehaviour
         {
             //set time
             lasttime = current.AddSeconds(-remain);
-            LAST_TIME.Set(lasttime.ToString());
+            LAST_TIME.Set(lasttime.ToString(CultureInfo.InvariantCulture));
             LAST_TIME.Save();
             second = remain;
             TryToAddHearth((int)HearthAppended);
@@ -107,7 +108,7 @@ public class THearth : MonoBehaviour
         if (HEARTH.Get() >= THearth.HEARTH_MAX)
         {
             second = -10;
-            LAST_TIME.Set(System.DateTime.Now.ToString());
+            LAST_TIME.Set(System.DateTime.Now.ToString(CultureInfo.InvariantCulture));
             LAST_TIME.Save();
         }
         return HEARTH.Get();
@@ -139,7 +140,7 @@ public class THearth : MonoBehaviour
         if (before >= THearth.HEARTH_MAX && HEARTH.Get() < THearth.HEARTH_MAX)
         {
             second = 0;
-            LAST_TIME.Set(System.DateTime.Now.ToString());
+            LAST_TIME.Set(System.DateTime.Now.ToString(CultureInfo.InvariantCulture));
             LAST_TIME.Save();
         }
         if (HEARTH.Get() >= THearth.HEARTH_MAX)

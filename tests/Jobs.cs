@@ -42,6 +42,8 @@ public class Jobs
             Assert.DoesNotContain(s, l => l.Contains("The box will delivery"));
             Assert.Equal(14, Sprites(s, "box").Length);
         }
+        using (Player dayFirst = new Player(Pets(0, 2) + Saved("lfkjdf", "1/13/2026 10:00:00 AM"), culture: "en_GB.UTF-8"))
+            Assert.Contains(dayFirst.Show(), l => l.EndsWith("Content: You get 14.4 K suns during the offline time"));
     }
 
     [Fact]
@@ -96,7 +98,10 @@ public class Jobs
         {
             Assert.Empty(Sprites(p.Show(), "pet6"));
             p.Send("press GameManager GoUp", "wait 1");
-            Assert.Single(Sprites(p.Show(), "pet6"));
+            (int x, int y) pet = Sprites(p.Show(), "pet6").Single();
+            p.Send($"down {(pet.x + 360) % 720} {pet.y}", $"up {(pet.x + 360) % 720} {pet.y}");
+            p.Show();
+            Assert.Single(p.Output, "Sound: touch");
         }
     }
 
@@ -270,6 +275,11 @@ public class Jobs
             List<string> s = closed.Show();
             Assert.Contains("text Canvas/Lives/Count: 4", s);
             Assert.Contains(s, l => l.StartsWith("text Canvas/Lives/Time: 0:2"));
+        }
+        using (Player dayFirst = new Player(culture: "en_GB.UTF-8"))
+        {
+            dayFirst.Send("wait 1");
+            Assert.Contains("text Canvas/Lives/Count: 5", dayFirst.Show());
         }
     }
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 
@@ -14,13 +15,13 @@ public class Player : IDisposable
     public readonly List<string> Output = new List<string>();
     Process process;
 
-    public Player(string saved = "", int scene = 0, string host = null)
+    public Player(string saved = "", int scene = 0, string host = null, string culture = null)
     {
         File.WriteAllText(Prefs, saved);
-        Start(scene, host);
+        Start(scene, host, culture);
     }
 
-    public void Start(int scene = 0, string host = null)
+    public void Start(int scene = 0, string host = null, string culture = null)
     {
         ProcessStartInfo info = new ProcessStartInfo("dotnet", "Example.dll " + scene)
         {
@@ -31,6 +32,8 @@ public class Player : IDisposable
         info.Environment["PLAYERPREFS_FILE"] = Prefs;
         if (host != null)
             info.Environment["UNITY_WWW_HOST"] = host;
+        if (culture != null)
+            info.Environment["LC_ALL"] = culture;
         process = Process.Start(info);
     }
 
@@ -75,5 +78,5 @@ public class Player : IDisposable
 
     public static string Saved(string key, object value) => key + "\t" + value + "\n";
     public static string Pets(int level, int count) => Saved("a1ag22a" + level, count);
-    public static string Ago(double seconds) => DateTime.Now.AddSeconds(-seconds).ToString();
+    public static string Ago(double seconds) => DateTime.Now.AddSeconds(-seconds).ToString(CultureInfo.InvariantCulture);
 }
