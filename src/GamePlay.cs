@@ -18,7 +18,7 @@ public class GamePlay : MonoBehaviour
     {
         I = this;
         BOXES_TIME = ShopItem.get_boxes_time();
-        OFFLINE_HOURS = ShopItem.get_tracic_offline_time();
+        OFFLINE_HOURS = ShopItem.get_offline_hours();
         BOX_CHANCE = ShopItem.get_box_chance();
     }
     public Text TEXT_COIN;
@@ -86,10 +86,10 @@ public class GamePlay : MonoBehaviour
         {
             // One box for each BOX_COME_SECONDS that passed, never more than the free slots.
             // Example: 3600 s / 600 s gives 6, and with only 4 free slots that drops to 4.
-            int devide = (int)(totalseconds / PlayerInfo.BOX_COME_SECONDS.Get());
-            if (devide > free_slots)
+            int boxes = (int)(totalseconds / PlayerInfo.BOX_COME_SECONDS.Get());
+            if (boxes > free_slots)
             {
-                devide = free_slots;
+                boxes = free_slots;
             }
 
 
@@ -97,12 +97,12 @@ public class GamePlay : MonoBehaviour
             // player has something to merge.
             if (free_slots == 16)
             {
-                devide = 2;
+                boxes = 2;
                 TW.I.AddWarning(string.Empty, "The box will delivery every " + PlayerInfo.BOX_COME_SECONDS.Get() + " seconds");
             }
 
-            Debug.Log("aaaaaaaaaaaa=" + devide);
-            for (int i = 0; i < devide; i++)
+            Debug.Log("aaaaaaaaaaaa=" + boxes);
+            for (int i = 0; i < boxes; i++)
                 BoxManager.I.AddABox(true);
 
         }
@@ -169,8 +169,8 @@ public class GamePlay : MonoBehaviour
                       
                         // The pet's start position and the pointer's start position are stored so
                         // the drag can move the pet by the pointer's offset without a jump.
-                        pes_old_pos = PET_SELECTED.transform.localPosition;
-                        othor_mousedown_pos = TO.Pixel2Othor(Input.mousePosition);
+                        pet_old_pos = PET_SELECTED.transform.localPosition;
+                        ortho_mousedown_pos = TO.Pixel2Ortho(Input.mousePosition);
 
                         // Stops any wander tween so it does not fight the drag.
                         iTween.Stop(PET_SELECTED.gameObject);
@@ -209,17 +209,17 @@ public class GamePlay : MonoBehaviour
                     return;
                 }
                 last_x = PET_SELECTED.transform.localPosition.x;
-                PET_SELECTED.transform.localPosition = pes_old_pos + TO.Pixel2Othor(Input.mousePosition) - othor_mousedown_pos;
+                PET_SELECTED.transform.localPosition = pet_old_pos + TO.Pixel2Ortho(Input.mousePosition) - ortho_mousedown_pos;
                 
                 // Flips the sprite toward the drag direction. If x did not change, the facing
                 // stays as it was.
                 if(PET_SELECTED.transform.localPosition.x > last_x)
                 {
-                    PET_SELECTED.transform.localEulerAngles = Pet.ROATATIONRIGHT;
+                    PET_SELECTED.transform.localEulerAngles = Pet.ROTATIONRIGHT;
                 }
                 else if(PET_SELECTED.transform.localPosition.x < last_x)
                 {
-                    PET_SELECTED.transform.localEulerAngles = Pet.ROATATIONLEFT;
+                    PET_SELECTED.transform.localEulerAngles = Pet.ROTATIONLEFT;
                 }
             }
         }
@@ -247,8 +247,8 @@ public class GamePlay : MonoBehaviour
     }
     public Pet PET_SELECTED;
     public bool is_mouse_down;
-    Vector3 othor_mousedown_pos;
-    Vector3 pes_old_pos;
+    Vector3 ortho_mousedown_pos;
+    Vector3 pet_old_pos;
     int pet;
     float last_x;
 

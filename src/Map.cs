@@ -44,47 +44,47 @@ public class Map : MonoBehaviour
 
     }
 
-    bool is_Moveing;
+    bool is_moving;
     Vector3 v3_temp;
     /// <summary>
-    /// is_Moveing blocks a second switch until SetMap runs when a tween completes.
+    /// is_moving blocks a second switch until SetMap runs when a tween completes.
     /// </summary>
     public void GoUp()
     {
-        if(is_Moveing)
+        if(is_moving)
         {
             return;
         }
         if (CURRENT_MAP_INDEX.Get() < MAPS.Length - 1)
         {
-            is_Moveing = true;
+            is_moving = true;
             PREVIOUS_MAP_INDEX = CURRENT_MAP_INDEX.Get();
 
             CURRENT_MAP_INDEX.PlusAndSave(1);
             // Both tweens call SetMap when they finish, so SetMap runs twice per switch.
-            iTween.ValueTo(this.gameObject, iTween.Hash("from", 1, "to", 0f, "time", 0.5f, "onupdate", "scaling_prious", "oncomplete", "SetMap"));
+            iTween.ValueTo(this.gameObject, iTween.Hash("from", 1, "to", 0f, "time", 0.5f, "onupdate", "scaling_previous", "oncomplete", "SetMap"));
             // The new floor scales down from 5 to 1, so it looks like it comes from in front.
             iTween.ValueTo(this.gameObject, iTween.Hash("from", 5, "to", 1f, "time", 0.4f,"delay",0.35f, "onupdate", "scaling_current", "oncomplete", "SetMap"));
         }
     }
     public void GoDown()
     {
-        if (is_Moveing)
+        if (is_moving)
         {
             return;
         }
         if (CURRENT_MAP_INDEX.Get() > 0)
         {
-            is_Moveing = true;
+            is_moving = true;
             PREVIOUS_MAP_INDEX = CURRENT_MAP_INDEX.Get();
             CURRENT_MAP_INDEX.PlusAndSave(-1);
-            iTween.ValueTo(this.gameObject, iTween.Hash("from", 1, "to", 5f, "time", 0.5f, "onupdate", "scaling_prious", "oncomplete", "SetMap"));
+            iTween.ValueTo(this.gameObject, iTween.Hash("from", 1, "to", 5f, "time", 0.5f, "onupdate", "scaling_previous", "oncomplete", "SetMap"));
             iTween.ValueTo(this.gameObject, iTween.Hash("from",0, "to",  1f, "time", 0.4f, "delay", 0.35f, "onupdate", "scaling_current", "oncomplete", "SetMap"));
         }
     }
 
 
-    void scaling_prious(float v)
+    void scaling_previous(float v)
     {
         if (!MAPS[PREVIOUS_MAP_INDEX].active)
         {
@@ -112,10 +112,10 @@ public class Map : MonoBehaviour
 
         Pet[] pets = MAPS[CURRENT_MAP_INDEX.Get()].GetComponentsInChildren<Pet>();
 
-        foreach (Pet pe in pets)
-            pe.TryToSTARTCORATINEs();
+        foreach (Pet pet in pets)
+            pet.TryToStartCoroutines();
 
-        is_Moveing = false;
+        is_moving = false;
     }
 
     public Vector3 RandomApos()

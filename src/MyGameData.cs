@@ -17,7 +17,7 @@ public class MyGameData
 
         UpdateSPEED(0);
     }
-    public static void DEbuglog()
+    public static void DebugLog()
     {
     }
 
@@ -25,15 +25,15 @@ public class MyGameData
     public static float SPEED;
     public static float GetSPEED()
     {
-        float spe = 0;
+        float speed = 0;
         for (int i = 0; i < 30; i++)
         {
             if (MY_PETS.NUM[i] > 0)
             {
-                spe += MY_PETS.NUM[i] * st_petTable.getst_petByID(i).coin;
+                speed += MY_PETS.NUM[i] * st_petTable.getst_petByID(i).coin;
             }
         }
-        return spe;
+        return speed;
     }
 
     /// <summary>

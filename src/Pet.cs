@@ -11,8 +11,8 @@ public class Pet : MonoBehaviour {
     public int CHUON;
     public bool is_need_to_set_pos = true;
 
-    public static Vector3 ROATATIONLEFT = new Vector3( 0 , 180, 0);
-    public static Vector3 ROATATIONRIGHT = new Vector3(0, 0, 0);
+    public static Vector3 ROTATIONLEFT = new Vector3( 0 , 180, 0);
+    public static Vector3 ROTATIONRIGHT = new Vector3(0, 0, 0);
 
     
 
@@ -59,7 +59,7 @@ public class Pet : MonoBehaviour {
 
         d_random = (SPRITERENDERER.sprite.bounds.size.y)/1.2f;
 
-        TryToSTARTCORATINEs();
+        TryToStartCoroutines();
 
         if (is_need_to_set_pos)
         {
@@ -71,7 +71,7 @@ public class Pet : MonoBehaviour {
     /// Stops any running coroutines before starting new ones, so calling this again, as SetMap
     /// does, never leaves two copies running.
     /// </summary>
-    public void TryToSTARTCORATINEs()
+    public void TryToStartCoroutines()
     {
         if (automoving_f != null)
         {
@@ -89,7 +89,7 @@ public class Pet : MonoBehaviour {
         StartCoroutine(automoving_f);
         StartCoroutine(auto_poop_f);
     }
-    public void stopCORATINEs()
+    public void StopCoroutines()
     {
         if (automoving_f != null)
         {
@@ -129,11 +129,11 @@ public class Pet : MonoBehaviour {
 
         if (TARGET.x > transform.localPosition.x)
         {
-            transform.localEulerAngles = ROATATIONRIGHT;
+            transform.localEulerAngles = ROTATIONRIGHT;
         }
         else
         {
-            transform.localEulerAngles = ROATATIONLEFT;
+            transform.localEulerAngles = ROTATIONLEFT;
         }
         if (is_bien)
         {

@@ -26,7 +26,7 @@ public class PetManager : MonoBehaviour {
 	void Start () 
     {
         Initpets();
-        MyGameData.DEbuglog();
+        MyGameData.DebugLog();
 	}
 	
 	// Update is called once per frame
@@ -51,18 +51,17 @@ public class PetManager : MonoBehaviour {
 
     public Pet AddAPet_InGame(int level, Vector3 pos)
     {
-        Pet pee;
-        pee = AddAPet(level, pos);
-        pee.transform.SetParent(Map.I.MAPS[Map.I.CURRENT_MAP_INDEX.Get()].transform);
+        Pet pet = AddAPet(level, pos);
+        pet.transform.SetParent(Map.I.MAPS[Map.I.CURRENT_MAP_INDEX.Get()].transform);
 
         
         // If the new level belongs to a higher floor than the one shown, play the leaving
         // animation and then move the pet to its own floor.
         if ((level / 6) > Map.I.CURRENT_MAP_INDEX.Get())
         {
-            StartCoroutine(movethispettoupdatespace(pee));
+            StartCoroutine(movethispettoupdatespace(pet));
         }
-        return pee;
+        return pet;
     }
 
     IEnumerator movethispettoupdatespace(Pet pet)
@@ -91,25 +90,25 @@ public class PetManager : MonoBehaviour {
 
     public Pet AddAPet(int level, Vector3 pos)
     {
-        int SI = level / 6;
+        int floor = level / 6;
         // Counts by floor when the pet is created. GopLevel_ must subtract it again.
-        Map.I.MAPS_COUNT[SI]++;
+        Map.I.MAPS_COUNT[floor]++;
 
-        GameObject oo = Instantiate(prefap_pet) as GameObject;
-        oo.transform.SetParent(MAP.MAPS[SI].transform);
-        oo.transform.localScale = Vector3.one;
-        Pet pe = oo.GetComponent<Pet>();
+        GameObject obj = Instantiate(prefap_pet) as GameObject;
+        obj.transform.SetParent(MAP.MAPS[floor].transform);
+        obj.transform.localScale = Vector3.one;
+        Pet pet = obj.GetComponent<Pet>();
 
-        pe.Init(level);
+        pet.Init(level);
 
-        PETS.Add(pe);
+        PETS.Add(pet);
 
         if (pos.x > -1000)
         {
-            pe.transform.localPosition = pos;
+            pet.transform.localPosition = pos;
         }
 
-        return pe;
+        return pet;
     }
 
 
@@ -134,15 +133,15 @@ public class PetManager : MonoBehaviour {
         // animation.
         PETS.Remove(pet0);
         PETS.Remove(pet1);
-        Vector3 atb = (pet0.transform.position + pet1.transform.position) / 2;
+        Vector3 middle = (pet0.transform.position + pet1.transform.position) / 2;
         HTSoundEffect.Instance().PlayEffect("fusion", 1);
-        iTween.MoveTo(pet0.gameObject, iTween.Hash("position", atb, "time", 0.25f, "oncomplete", "ongopdone"));
-        iTween.MoveTo(pet1.gameObject, iTween.Hash("position", atb, "time", 0.25f, "oncomplete", "ongopdone"));
+        iTween.MoveTo(pet0.gameObject, iTween.Hash("position", middle, "time", 0.25f, "oncomplete", "ongopdone"));
+        iTween.MoveTo(pet1.gameObject, iTween.Hash("position", middle, "time", 0.25f, "oncomplete", "ongopdone"));
 
         Destroy(pet0.gameObject, 0.25f);
         Destroy(pet1.gameObject, 0.25f);
 
-        StartCoroutine(GopLevel_(pet0, pet1, atb));
+        StartCoroutine(GopLevel_(pet0, pet1, middle));
    
     }
 
@@ -160,14 +159,14 @@ public class PetManager : MonoBehaviour {
             MyGameData.MY_PETS.SetAndSave(pet0.LEVEL, 0);
         }
         MyGameData.MY_PETS.PlusAndSave(pet0.LEVEL + 1 , 1);
-        Pet pee = AddAPet_InGame(pet0.LEVEL + 1, pos);
-        pee.is_need_to_set_pos = false;
+        Pet pet = AddAPet_InGame(pet0.LEVEL + 1, pos);
+        pet.is_need_to_set_pos = false;
 
 
 
         EffectManager.I.AddEffect("fx_gop", pos, 2, false);
 
         MyGameData.UpdateSPEED(0);
-        MyGameData.DEbuglog();
+        MyGameData.DebugLog();
     }
 }

@@ -52,7 +52,7 @@ public class ShopItem : MonoBehaviour {
 	public static void UpdateSavedData()
 	{
 		get_boxes_time ();
-		get_tracic_offline_time ();
+		get_offline_hours ();
 		get_box_chance ();
 
 	}
@@ -84,7 +84,7 @@ public class ShopItem : MonoBehaviour {
 		return st_shopitemTable.getst_shopitemByID (0).value[LEVELS.Get (0)];
 	}
 
-	public static float get_tracic_offline_time()
+	public static float get_offline_hours()
 	{
 		if (LEVELS == null)
 			LEVELS = new SuperArrayInt (5, 0, "mcsdfnv");

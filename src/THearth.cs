@@ -8,7 +8,7 @@ public class THearth : MonoBehaviour
 {
     public static int HEARTH_MAX = 5;
     public static int HEARTH_LIMIT = 100;
-    public static int HEARTH_MINTES = 1;
+    public static int HEARTH_MINUTES = 1;
     public Text text_HEARTH;
     public Text text_TIME;
     public static SuperString LAST_TIME;
@@ -27,20 +27,20 @@ public class THearth : MonoBehaviour
     void Start()
     {
         GetHearth();
-        StartCoroutine(couting());
+        StartCoroutine(counting());
     }
     /// <summary>
     /// Ticks once a second. At a full period it grants one life and stamps the time, so a later
     /// GetHearth counts the closed-game time from that point.
     /// </summary>
-    IEnumerator couting()
+    IEnumerator counting()
     {
         while (true)
         {
             if (second >= 0)
             {
                 second++;
-                if (second == (HEARTH_MINTES * 60))
+                if (second == (HEARTH_MINUTES * 60))
                 {
                     second = 0;
                     TryToAddHearth(1);
@@ -51,7 +51,7 @@ public class THearth : MonoBehaviour
                 {
                     // Remaining time to show, e.g. second = 15 gives time 45, shown as "0:45";
                     // seconds are not zero-padded, so 5 shows as "0:5".
-                    int time = (HEARTH_MINTES * 60) - second;
+                    int time = (HEARTH_MINUTES * 60) - second;
                     second_real = time % 60;//seconds
                     min_real = time / 60;//mins
                     text_HEARTH.text = HEARTH.Get().ToString();
@@ -71,7 +71,7 @@ public class THearth : MonoBehaviour
     {
     }
     /// <summary>
-    /// Credits lives earned while closed, one per HEARTH_MINTES minutes, capped at HEARTH_LIMIT.
+    /// Credits lives earned while closed, one per HEARTH_MINUTES minutes, capped at HEARTH_LIMIT.
     /// E.g. 150 s elapsed gives 2 lives with 30 s carried into the countdown.
     /// </summary>
     public static int GetHearth()
@@ -87,7 +87,7 @@ public class THearth : MonoBehaviour
         DateTime lasttime = DateTime.Parse(LAST_TIME.STR, CultureInfo.InvariantCulture);
         DateTime current = System.DateTime.Now;
         TimeSpan timdif = current - lasttime;
-        int time = HEARTH_MINTES * 60;
+        int time = HEARTH_MINUTES * 60;
         double HearthAppended = timdif.TotalSeconds / time;
         if (HearthAppended > THearth.HEARTH_LIMIT)
         {
@@ -136,7 +136,7 @@ public class THearth : MonoBehaviour
     {
         int before = HEARTH.Get();
         HEARTH.PlusAndSave(hearth);
-        //start couting then before full limit but now less then full limit
+        //start counting then before full limit but now less then full limit
         if (before >= THearth.HEARTH_MAX && HEARTH.Get() < THearth.HEARTH_MAX)
         {
             second = 0;

@@ -14,7 +14,7 @@ public class TJoyStick : MonoBehaviour
 
     void Update()
     {
-        Vector3 offset = TO.Pixel2Othor(Input.mousePosition) - transform.position;
+        Vector3 offset = TO.Pixel2Ortho(Input.mousePosition) - transform.position;
         offset.z = 0;
         if (Input.GetMouseButtonDown(0))
         {

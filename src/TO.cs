@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class TO
 {
-    public static Vector3 Pixel2Othor(Vector3 pixel)
+    public static Vector3 Pixel2Ortho(Vector3 pixel)
     {
         Vector3 pos = Camera.main.ScreenPointToRay(pixel).origin;
         pos.z = 0;
