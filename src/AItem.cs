@@ -40,7 +40,7 @@ public class AItem : MonoBehaviour {
     {
         price = Mathf.Pow(1.15f,ShopPet.NUMBOUGHT.Get(ID)) * ST_PET.price;
         price_diamond_ = ST_PET.price_diamond;
-        price_coin.text = (MyGameData.COINtoTEXT(price)).ToString();
+        price_coin.text = MyGameData.COINtoTEXT(price);
         price_diamond.text = price_diamond_.ToString();
     }
 	

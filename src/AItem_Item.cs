@@ -73,7 +73,7 @@ public class AItem_Item : MonoBehaviour {
 		} else {
 			if (MY_LEVEL < 5) {
 				price = ST_SHOP_ITEM.price [MY_LEVEL];
-				price_coin.text = MyGameData.COINtoTEXT (price).ToString ();
+				price_coin.text = MyGameData.COINtoTEXT (price);
 			} else {
 				price_coin.text = "Fully";
 			}

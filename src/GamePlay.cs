@@ -249,7 +249,6 @@ public class GamePlay : MonoBehaviour
     public bool is_mouse_down;
     Vector3 ortho_mousedown_pos;
     Vector3 pet_old_pos;
-    int pet;
     float last_x;
 
     public void DoUpdateFinalPet(Pet pet)
@@ -283,8 +282,6 @@ public class GamePlay : MonoBehaviour
         }
     }
 
-    Vector3 mousePosition;
-    Vector3 targetPos;
 
 
 

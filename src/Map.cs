@@ -45,7 +45,6 @@ public class Map : MonoBehaviour
     }
 
     bool is_moving;
-    Vector3 v3_temp;
     /// <summary>
     /// is_moving blocks a second switch until SetMap runs when a tween completes.
     /// </summary>
@@ -120,7 +119,7 @@ public class Map : MonoBehaviour
 
     public Vector3 RandomApos()
     {
-        float y_pos = Random.Range(I.POINT_START.position.y, I.POINT_END.position.y); ;
+        float y_pos = Random.Range(I.POINT_START.position.y, I.POINT_END.position.y);
         // Z drifts slightly with y, so pets lower on screen draw in front of higher ones.
         return new Vector3(Random.Range(I.POINT_START.position.x, I.POINT_END.position.x), y_pos, -2 + y_pos / 1000.0f);
     }

@@ -26,7 +26,7 @@ public class MyGameData
     public static float GetSPEED()
     {
         float speed = 0;
-        for (int i = 0; i < 30; i++)
+        for (int i = 0; i < MY_PETS.N; i++)
         {
             if (MY_PETS.NUM[i] > 0)
             {
